@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class DirectionalGearBehaviour : MonoBehaviour {
+
+	public Vector3 destination;
+	public float movementSpeed;
+	public float distanceThreshold = .01f;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		transform.position += Vector3.Normalize (destination - transform.position) * movementSpeed / 10;
+		if (Vector3.Magnitude (destination - transform.position) < distanceThreshold) {
+			Destroy (gameObject);
+		}
+	}
+}

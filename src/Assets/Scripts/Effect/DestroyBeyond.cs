@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DestroyBeyond : MonoBehaviour {
+	public float width, height;
+
+	// Initialisation
+	void Start ()
+	{
+	
+	}
+	
+	// Updates all variables
+	void Update ()
+	{
+		if(Mathf.Abs (transform.position.x) >= width / 2 || Mathf.Abs (transform.position.y) >= height / 2)
+			Destroy(gameObject);
+	}
+}
