@@ -116,6 +116,116 @@ public class JobTests
 		Assert.Equal(-5, GameObject.Find("Button Retry").transform.localPosition.y);
 	}
 
+	[Fact]
+	public void PlayerMovesByTheAxesAndStaysInTheArena()
+	{
+		Play.Begin(2, 0);
+		Transform player = GameObject.Find("Player").transform;
+		Host.SetAxis("Horizontal", -1);
+		Host.SetAxis("Vertical", -1);
+		Play.Wait(0.4f);
+		Assert.InRange(Speed(player), 6.2f, 6.8f);
+		Host.SetAxis("Horizontal", 1);
+		Host.SetAxis("Vertical", 0);
+		Play.Wait(0.4f);
+		Assert.InRange(Speed(player), 6.2f, 6.8f);
+		Host.SetAxis("Modifier", 1);
+		Play.Wait(0.3f);
+		Assert.InRange(Speed(player), 3.0f, 3.4f);
+		Host.SetAxis("Modifier", 0);
+		Host.SetAxis("Brake", 1);
+		Play.Wait(0.3f);
+		Assert.InRange(Speed(player), 0.05f, 0.64f);
+		Host.SetAxis("Brake", 0);
+		Host.SetAxis("Horizontal", 0);
+		Play.Wait(0.5f);
+		Assert.Equal(0, Speed(player));
+
+		Host.SetAxis("Horizontal", 1);
+		Host.SetAxis("Vertical", 1);
+		Vector3 before;
+		bool turnedBack = false;
+		for (int i = 0; i < 100; i++)
+		{
+			before = player.position;
+			Host.Step();
+			turnedBack |= player.position.x < before.x;
+			Assert.InRange(player.position.x, -6.241f, 6.241f);
+			Assert.InRange(player.position.y, -3.441f, 3.441f);
+		}
+		Assert.True(turnedBack);
+	}
+
+	static float Speed(Transform player)
+	{
+		Vector3 before = player.position;
+		Play.Wait(0.1f);
+		return Vector3.Distance(before, player.position) / 0.1f;
+	}
+
+	[Fact]
+	public void EnduranceSpawnsTheCircleThenEnemiesAndTheScoreRises()
+	{
+		Play.Begin(1, 0);
+		Random.seed = 3;
+		Play.Wait(1.1f);
+		Assert.Equal(new Vector3(0, 3.2f, 0), Play.Position("Timer(Clone)"));
+		Assert.NotNull(GameObject.Find("Timer Graphic(Clone)"));
+		float score = ControllerBehaviour.score;
+		Play.Wait(1);
+		Assert.Equal(score + 100, ControllerBehaviour.score, 2);
+		MoveTowardsTarget circle = Play.Find<MoveTowardsTarget>("RedCircle");
+		Assert.Equal(GameObject.Find("Player"), circle.targetObject);
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Spawners"));
+		Play.Wait(0.2f);
+		Assert.True(GameObject.Find("Particle Red Pool").transform.GetChild(0).gameObject.activeSelf);
+		Play.Wait(0.9f);
+		int enemies = 0;
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("PlayerColliders"))
+		{
+			enemies += enemy.name == "RedSquare" || enemy.name == "RedDiamond" || enemy.name == "RedArrow" ? 1 : 0;
+		}
+		Assert.True(enemies > 0);
+		Assert.True(GameObject.FindGameObjectsWithTag("ModeControllers")[0].GetComponent<EnduranceControllerBehaviour>().spawnDelay < 1);
+	}
+
+	[Fact]
+	public void EnemiesMoveEachInTheirOwnWayAndGoBeyondTheArena()
+	{
+		ControllerBehaviour controller = Play.Begin(1, 0);
+		Object.Destroy(GameObject.FindGameObjectsWithTag("ModeControllers")[0]);
+		GameObject spawner = controller.endurancePrefab.GetComponent<EnduranceControllerBehaviour>().redGenericSpawnerPrefab;
+		Spawn(spawner, "Square", new Vector3(0, -3.6f, 0), 1, 0);
+		Spawn(spawner, "Diamond", new Vector3(-6.4f, -3.6f, 0), 1, 45);
+		Spawn(spawner, "Arrow", new Vector3(6.4f, 0, 0), 1, 0);
+		Spawn(spawner, "Starburst", new Vector3(-6.4f, 0, 0), 1, 0);
+		Spawn(spawner, "Homing", new Vector3(0, 3.6f, 0), 1, 90);
+		Play.Wait(1.04f);
+		Vector3[] start = { Play.Position("RedSquare"), Play.Position("RedDiamond"), Play.Position("RedArrow"), Play.Position("RedStarburst"), Play.Position("RedHoming") };
+		float spin = GameObject.Find("RedStarburst").transform.localRotation.eulerAngles.z;
+		Play.Wait(0.2f);
+		Assert.Equal(start[0] + new Vector3(0, 1, 0), Play.Position("RedSquare"));
+		Assert.Equal(start[1] + new Vector3(0.7071f, 0.7071f, 0), Play.Position("RedDiamond"));
+		Assert.Equal(start[2] + new Vector3(-1, 0, 0), Play.Position("RedArrow"));
+		Assert.Equal(start[3] + new Vector3(0.5f, 0, 0), Play.Position("RedStarburst"));
+		Assert.Equal(spin + 50, GameObject.Find("RedStarburst").transform.localRotation.eulerAngles.z, 3);
+		Vector3 homing = Play.Position("RedHoming") - start[4];
+		Assert.True(homing.y < 0 && homing.x > 0.99f);
+
+		Play.Wait(2);
+		Assert.Null(GameObject.Find("RedSquare"));
+		Assert.True(Play.Position("RedStarburst").x > 1);
+	}
+
+	static void Spawn(GameObject spawner, string enemyName, Vector3 position, float movementSpeed, float angle)
+	{
+		RedGenericSpawnerBehaviour behaviour = ((GameObject)Object.Instantiate(spawner, new Vector3(0, 0, 0), Quaternion.identity)).GetComponent<RedGenericSpawnerBehaviour>();
+		behaviour.enemyName = enemyName;
+		behaviour.position = position;
+		behaviour.movementSpeed = movementSpeed;
+		behaviour.angle = angle;
+	}
+
 	static System.Collections.Generic.List<string> Playing()
 	{
 		System.Collections.Generic.List<string> clips = new System.Collections.Generic.List<string>();
