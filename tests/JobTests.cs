@@ -195,7 +195,7 @@ public class JobTests
 		ControllerBehaviour controller = Play.Begin(1, 0);
 		Object.Destroy(GameObject.FindGameObjectsWithTag("ModeControllers")[0]);
 		GameObject spawner = controller.endurancePrefab.GetComponent<EnduranceControllerBehaviour>().redGenericSpawnerPrefab;
-		Spawn(spawner, "Square", new Vector3(0, -3.6f, 0), 1, 0);
+		Spawn(spawner, "Square", new Vector3(3, -3.6f, 0), 1, 0);
 		Spawn(spawner, "Diamond", new Vector3(-6.4f, -3.6f, 0), 1, 45);
 		Spawn(spawner, "Arrow", new Vector3(6.4f, 0, 0), 1, 0);
 		Spawn(spawner, "Starburst", new Vector3(-6.4f, 0, 0), 1, 0);
@@ -211,10 +211,18 @@ public class JobTests
 		Assert.Equal(spin + 50, GameObject.Find("RedStarburst").transform.localRotation.eulerAngles.z, 3);
 		Vector3 homing = Play.Position("RedHoming") - start[4];
 		Assert.True(homing.y < 0 && homing.x > 0.99f);
+		Object.Destroy(GameObject.Find("RedArrow"));
+		Object.Destroy(GameObject.Find("RedHoming"));
 
-		Play.Wait(2);
+		Play.Wait(1.4f);
 		Assert.Null(GameObject.Find("RedSquare"));
-		Assert.True(Play.Position("RedStarburst").x > 1);
+		Vector3 still = Play.Position("RedStarburst");
+		spin = GameObject.Find("RedStarburst").transform.localRotation.eulerAngles.z;
+		Host.Step();
+		Assert.Equal(still, Play.Position("RedStarburst"));
+		Assert.Equal((spin + 15) % 360, GameObject.Find("RedStarburst").transform.localRotation.eulerAngles.z, 3);
+		Play.Wait(1);
+		Assert.InRange(Play.Position("RedStarburst").x - still.x, 1.3f, 1.5f);
 	}
 
 	static void Spawn(GameObject spawner, string enemyName, Vector3 position, float movementSpeed, float angle)
