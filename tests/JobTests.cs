@@ -234,6 +234,144 @@ public class JobTests
 		behaviour.angle = angle;
 	}
 
+	[Fact]
+	public void TouchingAnEnemyEndsTheGameThenRetryOrBack()
+	{
+		ControllerBehaviour controller = Play.Begin(1, 0);
+		Random.seed = 1;
+		WaitForDeath();
+		Assert.Equal(128, Named("Particle Player(Clone)"));
+		Assert.Contains("Player Death", Playing());
+		Host.Step();
+		Assert.True(Cursor.visible);
+		Assert.Equal(ControllerBehaviour.score, ControllerBehaviour.bestScore[0, 0]);
+		Assert.False(Camera.main.transform.FindChild("MusicSource").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Text Game End Lose").transform.localPosition);
+		Host.Step();
+		Assert.Empty(GameObject.FindGameObjectsWithTag("ModeControllers"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Spawners"));
+		Assert.Equal(0, Named("RedSquare") + Named("RedDiamond") + Named("RedArrow"));
+		Assert.Null(Play.Find<Collider2D>("RedCircle"));
+		Play.Wait(2);
+		Assert.Equal(new Vector3(0, -2.4f, 0), GameObject.Find("Button Retry").transform.localPosition);
+		Assert.Equal(new Vector3(0, -3.2f, 0), GameObject.Find("Button Back from Game").transform.localPosition);
+
+		Play.Press("Submit");
+		Assert.NotNull(GameObject.Find("Player"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("ModeControllers"));
+		Assert.Equal(-5, GameObject.Find("Text Game End Lose").transform.localPosition.y);
+		WaitForDeath();
+		Play.Wait(2);
+		Play.Click("Button Back from Game");
+		Assert.Equal("Mode", controller.gameState);
+	}
+
+	static void WaitForDeath()
+	{
+		for (int i = 0; i < 1000 && GameObject.Find("Player") != null; i++)
+		{
+			Host.Step();
+		}
+		Assert.Null(GameObject.Find("Player"));
+	}
+
+	static int Named(string name)
+	{
+		int count = 0;
+		foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
+		{
+			count += sprite.name == name ? 1 : 0;
+		}
+		return count;
+	}
+
+	[Fact]
+	public void PauseHidesThePlayfieldLeavingCopiesAndResumeUndoesIt()
+	{
+		ControllerBehaviour controller = Play.Begin(1, 0);
+		Play.Wait(2.2f);
+		Transform pausables = GameObject.Find("PausablesPool").transform;
+		int enemies = GameObject.FindGameObjectsWithTag("PlayerColliders").Length;
+		Assert.True(enemies > 0);
+		Vector3 player = Play.Position("Player");
+		AudioSource music = Camera.main.transform.FindChild("MusicSource").GetComponent<AudioSource>();
+		Play.Press("Pause");
+		Assert.True(ControllerBehaviour.paused);
+		foreach (Transform child in pausables)
+		{
+			Assert.False(child.gameObject.activeSelf);
+		}
+		Assert.Null(GameObject.Find("Player"));
+		GameObject[] copies = GameObject.FindGameObjectsWithTag("PausedObjects");
+		Assert.Equal(enemies + 1, copies.Length);
+		Assert.Equal(enemies, System.Array.FindAll(copies, copy => copy.GetComponent<SpriteRenderer>().color.Equals(new Color(1, 0, 0, 1))).Length);
+		Assert.Contains(copies, copy => copy.transform.position == player && copy.GetComponent<SpriteRenderer>().color.Equals(new Color(0, 0.5f, 1, 1)));
+		Assert.False(music.isPlaying);
+		Assert.Contains("Game Pause", Playing());
+		Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Set Resume").transform.localPosition);
+		float score = ControllerBehaviour.score;
+		Play.Wait(1);
+		Assert.Equal(score, ControllerBehaviour.score);
+
+		Play.Press("Submit");
+		Assert.False(ControllerBehaviour.paused);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("PausedObjects"));
+		Assert.Equal(enemies, GameObject.FindGameObjectsWithTag("PlayerColliders").Length);
+		Assert.Equal(player, Play.Position("Player"));
+		Assert.True(music.isPlaying);
+		Assert.Contains("Game Resume", Playing());
+		Assert.Equal(-5, GameObject.Find("Set Resume").transform.localPosition.y);
+
+		Play.Press("Pause");
+		Play.Click("Button Quit from Game");
+		Assert.False(ControllerBehaviour.paused);
+		Host.Step();
+		Assert.Null(GameObject.Find("Player"));
+		Host.Step();
+		Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Text Game End Lose").transform.localPosition);
+	}
+
+	[Fact]
+	public void MechanismBossDescendsWithItsOrbsAndLosesThemToDamage()
+	{
+		Play.Begin(2, 0);
+		Assert.Equal(25000, ControllerBehaviour.score);
+		Host.SetAxis("Horizontal", -1);
+		Host.SetAxis("Vertical", -1);
+		Play.Wait(1.1f);
+		Assert.Equal(new Vector3(0, 3.2f, 0), Play.Position("Timer(Clone)"));
+		Play.Wait(1);
+		RedBossTurretBehaviour boss = Play.Find<RedBossTurretBehaviour>("RedBoss");
+		float y = boss.transform.position.y;
+		Host.Step();
+		Assert.InRange(boss.transform.position.y, 3, y - 0.01f);
+		Play.Wait(2.5f);
+		Assert.Equal(1, boss.phase);
+		Assert.Equal(new Vector3(0, 0, 0), boss.transform.position);
+		Assert.Equal(5, boss.transform.GetChild(0).childCount);
+		Assert.NotNull(GameObject.Find("RedCircle"));
+		float score = ControllerBehaviour.score;
+		Assert.InRange(score, 24500, 24900);
+
+		Play.Press("Enter");
+		Assert.Equal(score + 300 - 2, ControllerBehaviour.score, 2);
+		Assert.Equal(4, boss.transform.GetChild(0).childCount);
+		Host.Step();
+		Assert.EndsWith("/1-2", Play.Find<Text>("Text Score").text);
+		for (int i = 0; i < 5; i++)
+		{
+			Play.Press("Enter");
+		}
+		Assert.Equal(2, boss.phase);
+		Assert.Equal(0, boss.transform.GetChild(0).childCount);
+		Play.Wait(2);
+		Assert.Equal(3, boss.phase);
+		Assert.Equal(new Vector3(0, 2.4f, 0), boss.transform.position);
+		Assert.Equal(5, boss.transform.GetChild(0).childCount);
+		Assert.Equal(0.15f, Play.Find<MoveTowardsTarget>("RedCircle").movementSpeed);
+		Assert.NotNull(GameObject.Find("Player"));
+	}
+
 	static System.Collections.Generic.List<string> Playing()
 	{
 		System.Collections.Generic.List<string> clips = new System.Collections.Generic.List<string>();
