@@ -372,6 +372,87 @@ public class JobTests
 		Assert.NotNull(GameObject.Find("Player"));
 	}
 
+	[Fact]
+	public void ScoreTextsShowTheScoreAndTheBestOfTheModeAndDifficulty()
+	{
+		Play.Begin(1, 1);
+		Assert.Equal("score: 0", Play.Find<Text>("Text Score").text);
+		ControllerBehaviour.bestScore[0, 0] = 99;
+		ControllerBehaviour.bestScore[0, 1] = 1234;
+		Play.Wait(2);
+		Assert.Equal("score: " + Mathf.RoundToInt(ControllerBehaviour.score), Play.Find<Text>("Text Score").text);
+		Assert.Equal("best: 1234", Play.Find<Text>("Text Highscore").text);
+
+		Play.Begin(2, 0);
+		ControllerBehaviour.bestExtraScore[1, 0, 0] = 2;
+		ControllerBehaviour.bestExtraScore[1, 0, 1] = 3;
+		Host.Step();
+		Assert.Equal("score: 25000/0-0", Play.Find<Text>("Text Score").text);
+		Assert.Equal("best: 0/2-3", Play.Find<Text>("Text Highscore").text);
+		Assert.Equal(96, Play.Find<Text>("Text Highscore").fontSize);
+		Assert.Equal(new Vector3(-3.9f, 1, 0), Play.Position("Text Score"));
+	}
+
+	[Fact]
+	public void SoundsPlayOnAPooledSourceThatReturnsAfterItsClip()
+	{
+		Play.Start();
+		Transform pool = Camera.main.transform.FindChild("AudioSourcePool");
+		Play.Click("Button Play");
+		AudioSource first = pool.GetChild(0).GetComponent<AudioSource>();
+		Assert.True(first.gameObject.activeSelf && first.isPlaying);
+		Assert.Equal("Blip 2", first.clip.name);
+		Assert.Equal(0.5f, first.volume);
+		Play.Press("Cancel");
+		Assert.True(pool.GetChild(1).GetComponent<AudioSource>().isPlaying);
+		Play.Wait(0.9f);
+		Assert.True(first.gameObject.activeSelf);
+		Assert.False(first.isPlaying);
+		Play.Wait(0.2f);
+		Assert.False(first.gameObject.activeSelf);
+
+		AudioSource music = Camera.main.transform.FindChild("MusicSource").GetComponent<AudioSource>();
+		music.volume = 0.2f;
+		Host.Step();
+		Assert.Equal(1, music.volume);
+	}
+
+	[Fact]
+	public void ShootFiresItsBulletsOverItsSpreadFromItsPool()
+	{
+		Play.Start();
+		GameObject pool = new GameObject("Bullets");
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject bullet = new GameObject("Bullet");
+			bullet.AddComponent<MoveInDirection>();
+			bullet.transform.parent = pool.transform;
+			bullet.SetActive(false);
+		}
+		GameObject gun = new GameObject("Gun");
+		gun.transform.position = new Vector3(1, 2, 0);
+		gun.transform.Rotate(0, 0, 90);
+		Shoot shoot = gun.AddComponent<Shoot>();
+		shoot.shootDelay = 0.1f;
+		shoot.spread = 90;
+		shoot.bulletNumber = 3;
+		shoot.bulletSpeed = 1;
+		shoot.bulletPoolObject = pool;
+		Play.Wait(0.08f);
+		Assert.False(pool.transform.GetChild(0).gameObject.activeSelf);
+		Play.Wait(0.04f);
+		for (int i = 0; i < 3; i++)
+		{
+			MoveInDirection bullet = pool.transform.GetChild(i).GetComponent<MoveInDirection>();
+			Assert.True(bullet.gameObject.activeSelf);
+			Assert.Equal(-135 + 45 * i, bullet.angle, 3);
+			Assert.Equal(1, bullet.movementSpeed);
+		}
+		Assert.False(pool.transform.GetChild(3).gameObject.activeSelf);
+		Play.Wait(0.1f);
+		Assert.True(pool.transform.GetChild(3).gameObject.activeSelf);
+	}
+
 	static System.Collections.Generic.List<string> Playing()
 	{
 		System.Collections.Generic.List<string> clips = new System.Collections.Generic.List<string>();
