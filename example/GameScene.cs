@@ -137,7 +137,7 @@ public static class GameScene
 		blueGear.AddComponent<BlueGearBehaviour>();
 
 		GameObject bulletPool = Make("RedBossBulletGearPool", prefabs, 0, 0);
-		for (int i = 0; i < 400; i++)
+		for (int i = 0; i < 500; i++)
 		{
 			GameObject bullet = Make("RedBossBulletGear", bulletPool.transform, 0, 0, typeof(SpriteRenderer), typeof(MoveInDirection));
 			Draw(bullet);
