@@ -43,6 +43,7 @@ public class JobTests
 		Assert.Equal("Endurance", controller.gameMode);
 		Assert.Equal("Blip 2", Playing()[0]);
 		Play.Press("Vertical", -1);
+		Assert.Equal(1, controller.gameDifficulty);
 		Play.Press("Vertical", -1);
 		Play.Press("Vertical", -1);
 		Assert.Equal(2, controller.gameDifficulty);
