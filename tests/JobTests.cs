@@ -346,13 +346,11 @@ public class JobTests
 		float y = boss.transform.position.y;
 		Host.Step();
 		Assert.InRange(boss.transform.position.y, 3, y - 0.01f);
-		Play.Wait(2.5f);
-		Assert.Equal(1, boss.phase);
+		Assert.Same(boss, Play.BossInPhase(1));
 		Assert.Equal(new Vector3(0, 0, 0), boss.transform.position);
 		Assert.Equal(5, boss.transform.GetChild(0).childCount);
-		Assert.NotNull(GameObject.Find("RedCircle"));
 		float score = ControllerBehaviour.score;
-		Assert.InRange(score, 24500, 24900);
+		Assert.InRange(score, 24600, 24900);
 
 		Play.Press("Enter");
 		Assert.Equal(score + 300 - 2, ControllerBehaviour.score, 2);

@@ -6,12 +6,13 @@ using Xunit;
 
 static class Play
 {
-	// A new scene, one frame in, so that every script has started.
+	// A new scene, one frame in, so that every script has started; the draws no longer follow the clock.
 	public static ControllerBehaviour Start()
 	{
 		ControllerBehaviour.paused = false;
 		GameScene.Start();
 		Host.Step();
+		Random.seed = 0;
 		return Find<ControllerBehaviour>("Controller");
 	}
 
@@ -65,5 +66,16 @@ static class Play
 	public static Vector3 Position(string name)
 	{
 		return GameObject.Find(name).transform.position;
+	}
+
+	public static RedBossTurretBehaviour BossInPhase(int phase)
+	{
+		for (int i = 0; i < 1000 && (GameObject.Find("RedBoss") == null || Find<RedBossTurretBehaviour>("RedBoss").phase != phase); i++)
+		{
+			Host.Step();
+		}
+		RedBossTurretBehaviour boss = Find<RedBossTurretBehaviour>("RedBoss");
+		Assert.Equal(phase, boss.phase);
+		return boss;
 	}
 }

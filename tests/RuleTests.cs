@@ -104,17 +104,6 @@ public class RuleTests
 		Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 1), Play.Find<SpriteRenderer>("Button Info").color);
 	}
 
-	static RedBossTurretBehaviour BossInPhase(int phase)
-	{
-		for (int i = 0; i < 1000 && (GameObject.Find("RedBoss") == null || Play.Find<RedBossTurretBehaviour>("RedBoss").phase != phase); i++)
-		{
-			Host.Step();
-		}
-		RedBossTurretBehaviour boss = Play.Find<RedBossTurretBehaviour>("RedBoss");
-		Assert.Equal(phase, boss.phase);
-		return boss;
-	}
-
 	[Fact]
 	public void BossMovesOnAfterEachPhaseThenRisesAndExplodesIntoAWin()
 	{
@@ -125,7 +114,7 @@ public class RuleTests
 		float[] circleSpeeds = { 0, 0.15f, 0.2f, 0.25f };
 		for (int phase = 1; phase < 8; phase += 2)
 		{
-			RedBossTurretBehaviour boss = BossInPhase(phase);
+			RedBossTurretBehaviour boss = Play.BossInPhase(phase);
 			Assert.Equal(places[phase / 2], boss.transform.position);
 			Assert.Equal(5, boss.transform.GetChild(0).childCount);
 			Assert.Equal(phase > 1, GameObject.Find("RedCircle") != null && Play.Find<MoveTowardsTarget>("RedCircle").movementSpeed == circleSpeeds[phase / 2]);
@@ -167,7 +156,7 @@ public class RuleTests
 		Play.Begin(2, 0);
 		Host.SetAxis("Horizontal", -1);
 		Host.SetAxis("Vertical", -1);
-		RedBossTurretBehaviour boss = BossInPhase(1);
+		RedBossTurretBehaviour boss = Play.BossInPhase(1);
 		Random.seed = 2;
 		Host.Step();
 		GameObject gear = (GameObject)Object.Instantiate(boss.blueGearPrefab, Play.Position("Player"), Quaternion.identity);
@@ -200,7 +189,7 @@ public class RuleTests
 		Play.Begin(2, 0);
 		Host.SetAxis("Horizontal", -1);
 		Host.SetAxis("Vertical", -1);
-		BossInPhase(1);
+		Play.BossInPhase(1);
 		Random.seed = 1;
 		Transform bullets = null;
 		for (int i = 0; i < 250 && (bullets == null || LiveBullets(bullets) == 0); i++)
