@@ -103,7 +103,7 @@ public static class Program
 		{
 			if (InView(camera, text.transform.position))
 			{
-				Console.WriteLine("text \"{0}\"", text.text);
+				Console.WriteLine("text \"{0}\" ({1})", text.text, text.name);
 			}
 		}
 
