@@ -1,4 +1,5 @@
 // One short test for each job of the game, played through the example's scene.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -452,9 +453,9 @@ public class JobTests
 		Assert.True(pool.transform.GetChild(3).gameObject.activeSelf);
 	}
 
-	static System.Collections.Generic.List<string> Playing()
+	static List<string> Playing()
 	{
-		System.Collections.Generic.List<string> clips = new System.Collections.Generic.List<string>();
+		List<string> clips = new List<string>();
 		foreach (Transform source in Camera.main.transform.FindChild("AudioSourcePool"))
 		{
 			if (source.gameObject.activeSelf && source.GetComponent<AudioSource>().isPlaying)
