@@ -107,9 +107,10 @@ public static class Program
 			}
 		}
 
-		//sprites in view, grouped by name, with a button's colour where it is not white
+		//sprites in view, grouped by name, with a button's colour where it is not white; a lone one's place
 		List<string> names = new List<string>();
 		Dictionary<string, int> counts = new Dictionary<string, int>();
+		Dictionary<string, Vector3> places = new Dictionary<string, Vector3>();
 		foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
 		{
 			if (InView(camera, sprite.transform.position))
@@ -121,11 +122,12 @@ public static class Program
 				{
 					names.Add(name);
 					counts[name] = 0;
+					places[name] = sprite.transform.position;
 				}
 				counts[name]++;
 			}
 		}
-		Console.WriteLine("sprites: " + string.Join(", ", names.ConvertAll(name => counts[name] == 1 ? name : name + " x" + counts[name])));
+		Console.WriteLine("sprites: " + string.Join(", ", names.ConvertAll(name => counts[name] == 1 ? string.Format("{0} at ({1:F2}, {2:F2})", name, places[name].x, places[name].y) : name + " x" + counts[name])));
 
 		AudioSource music = camera.transform.FindChild("MusicSource").GetComponent<AudioSource>();
 		Console.WriteLine("music: {0}{1}", music.clip == null ? "none" : music.clip.name, music.isPlaying ? " (playing)" : "");
