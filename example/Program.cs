@@ -131,8 +131,14 @@ public static class Program
 
 		AudioSource music = camera.transform.FindChild("MusicSource").GetComponent<AudioSource>();
 		Console.WriteLine("music: {0}{1}", music.clip == null ? "none" : music.clip.name, music.isPlaying ? " (playing)" : "");
+		Console.WriteLine("sounds: " + string.Join(", ", Sounds()));
+	}
+
+	// The clips playing on the sources of the camera's AudioSourcePool.
+	public static List<string> Sounds()
+	{
 		List<string> sounds = new List<string>();
-		foreach (Transform source in camera.transform.FindChild("AudioSourcePool"))
+		foreach (Transform source in Camera.main.transform.FindChild("AudioSourcePool"))
 		{
 			AudioSource audioSource = source.GetComponent<AudioSource>();
 			if (source.gameObject.activeSelf && audioSource.isPlaying)
@@ -140,7 +146,7 @@ public static class Program
 				sounds.Add(audioSource.clip.name);
 			}
 		}
-		Console.WriteLine("sounds: " + string.Join(", ", sounds));
+		return sounds;
 	}
 
 	static bool InView(Camera camera, Vector3 position)

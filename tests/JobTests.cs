@@ -1,5 +1,4 @@
 // One short test for each job of the game, played through the example's scene.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,7 +41,7 @@ public class JobTests
 
 		Play.Press("Horizontal", 1);
 		Assert.Equal("Endurance", controller.gameMode);
-		Assert.Equal("Blip 2", Playing()[0]);
+		Assert.Equal("Blip 2", Program.Sounds()[0]);
 		Play.Press("Vertical", -1);
 		Assert.Equal(1, controller.gameDifficulty);
 		Play.Press("Vertical", -1);
@@ -111,7 +110,7 @@ public class JobTests
 		AudioSource music = Camera.main.transform.FindChild("MusicSource").GetComponent<AudioSource>();
 		Assert.Equal("Music Endurance Hyper", music.clip.name);
 		Assert.True(music.loop && music.isPlaying);
-		Assert.Contains("Game Start", Playing());
+		Assert.Contains("Game Start", Program.Sounds());
 		Assert.Equal(128, Play.Find<Text>("Text Score").fontSize);
 		Assert.Equal(new Vector3(-4, 1, 0), Play.Position("Text Score"));
 		Assert.Equal(-5, GameObject.Find("Text Game End Lose").transform.localPosition.y);
@@ -243,7 +242,7 @@ public class JobTests
 		Random.seed = 1;
 		WaitForDeath();
 		Assert.Equal(128, Named("Particle Player(Clone)"));
-		Assert.Contains("Player Death", Playing());
+		Assert.Contains("Player Death", Program.Sounds());
 		Host.Step();
 		Assert.True(Cursor.visible);
 		Assert.Equal(ControllerBehaviour.score, ControllerBehaviour.bestScore[0, 0]);
@@ -309,7 +308,7 @@ public class JobTests
 		Assert.Equal(enemies, System.Array.FindAll(copies, copy => copy.GetComponent<SpriteRenderer>().color.Equals(new Color(1, 0, 0, 1))).Length);
 		Assert.Contains(copies, copy => copy.transform.position == player && copy.GetComponent<SpriteRenderer>().color.Equals(new Color(0, 0.5f, 1, 1)));
 		Assert.False(music.isPlaying);
-		Assert.Contains("Game Pause", Playing());
+		Assert.Contains("Game Pause", Program.Sounds());
 		Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Set Resume").transform.localPosition);
 		float score = ControllerBehaviour.score;
 		Play.Wait(1);
@@ -321,7 +320,7 @@ public class JobTests
 		Assert.Equal(enemies, GameObject.FindGameObjectsWithTag("PlayerColliders").Length);
 		Assert.Equal(player, Play.Position("Player"));
 		Assert.True(music.isPlaying);
-		Assert.Contains("Game Resume", Playing());
+		Assert.Contains("Game Resume", Program.Sounds());
 		Assert.Equal(-5, GameObject.Find("Set Resume").transform.localPosition.y);
 
 		Play.Press("Pause");
@@ -451,18 +450,5 @@ public class JobTests
 		Assert.False(pool.transform.GetChild(3).gameObject.activeSelf);
 		Play.Wait(0.1f);
 		Assert.True(pool.transform.GetChild(3).gameObject.activeSelf);
-	}
-
-	static List<string> Playing()
-	{
-		List<string> clips = new List<string>();
-		foreach (Transform source in Camera.main.transform.FindChild("AudioSourcePool"))
-		{
-			if (source.gameObject.activeSelf && source.GetComponent<AudioSource>().isPlaying)
-			{
-				clips.Add(source.GetComponent<AudioSource>().clip.name);
-			}
-		}
-		return clips;
 	}
 }
