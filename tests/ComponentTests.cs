@@ -113,6 +113,9 @@ public class ComponentTests
 		DirectionalGearBehaviour directional = new GameObject("Directional").AddComponent<DirectionalGearBehaviour>();
 		directional.destination = new Vector3(0, -1, 0);
 		directional.movementSpeed = 1;
+		DirectionalGearBehaviour offStep = new GameObject("Directional Off Step").AddComponent<DirectionalGearBehaviour>();
+		offStep.destination = new Vector3(0, 0.25f, 0);
+		offStep.movementSpeed = 1;
 
 		MoveInDirection vector = new GameObject("Vector").AddComponent<MoveInDirection>();
 		vector.vector = new Vector3(3, 4, 0);
@@ -146,6 +149,7 @@ public class ComponentTests
 		Assert.Equal(2, chaser.movementSpeed);
 		Assert.Equal(new Vector3(-0.2f, -1.8f, 0), chaser.transform.position);
 		Assert.True(directional == null);
+		Assert.True(offStep == null);
 		Assert.True(vector == null);
 		Assert.False(angle.gameObject.activeSelf);
 		Assert.Equal(new Vector3(0.5f, 0, 0), angle.transform.position);

@@ -13,7 +13,7 @@ public class DirectionalGearBehaviour : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.position += Vector3.Normalize (destination - transform.position) * movementSpeed / 10;
+		transform.position += Vector3.Normalize (destination - transform.position) * Mathf.Min (movementSpeed / 10, Vector3.Magnitude (destination - transform.position));
 		if (Vector3.Magnitude (destination - transform.position) < distanceThreshold) {
 			Destroy (gameObject);
 		}

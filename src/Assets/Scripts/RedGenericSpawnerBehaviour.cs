@@ -101,7 +101,7 @@ public class RedGenericSpawnerBehaviour : MonoBehaviour {
 			
 			objectReference.GetComponent<SpriteRenderer>().sprite = redArrowSprite;
 			
-			objectReference.transform.Rotate(new Vector3(0, 0, -VectorToAngle(relativePos)));
+			objectReference.transform.Rotate(new Vector3(0, 0, -VectorToAngle(relativePos + transform.position)));
 			objectReference.gameObject.AddComponent<MoveInDirection>();
 			objectReference.gameObject.GetComponent<MoveInDirection>().vector = relativePos;
 			objectReference.gameObject.GetComponent<MoveInDirection>().isVector = true;

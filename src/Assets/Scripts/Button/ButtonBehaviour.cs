@@ -36,7 +36,7 @@ public class ButtonBehaviour : MonoBehaviour
 		mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		hover = col.OverlapPoint(mouse);
 		
-		if(useKeys & keyActive)
+		if(useKeys & keyActive & !disabled)
 		{
 			foreach(string i in key)
 			{		

@@ -96,6 +96,7 @@ public class GenerateParticles : MonoBehaviour {
 			go.GetComponent<MoveInDirection>().movementSpeed = Random.value * 0.05f + baseSpeed;
 			go.GetComponent<MoveInDirection>().angle = Random.value * 360;
 			go.GetComponent<MoveInDirection>().isVector = false;
+			go.GetComponent<MoveInDirection>().GenerateVector();
 		}
 		if(go.GetComponent<ParticleSize>() != null)
 		{

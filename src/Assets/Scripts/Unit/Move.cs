@@ -183,7 +183,7 @@ public class Move : MonoBehaviour
 		}
 		
 		//Normalise diagonal movement.
-		if(Mathf.Abs(Mathf.Ceil(vdir)) == 1 && Mathf.Abs(Mathf.Ceil(hdir)) == 1)
+		if(Mathf.Ceil(Mathf.Abs(vdir)) == 1 && Mathf.Ceil(Mathf.Abs(hdir)) == 1)
 		{
 			Vector3 temp = new Vector3(hdir, vdir, 0);
 			vdir /= Vector3.Magnitude(temp);

@@ -182,6 +182,7 @@ public class ControllerBehaviour : MonoBehaviour
                 {
                     score /= 2;
                 }
+                eraseScore = false;
             }
 
             //mute music

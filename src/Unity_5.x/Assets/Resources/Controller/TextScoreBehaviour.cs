@@ -38,7 +38,7 @@ public class TextScoreBehaviour : MonoBehaviour
                 gameObject.GetComponent<UnityEngine.UI.Text>().text += "/" + Mathf.RoundToInt(additionalScore[0]) + "-" + Mathf.RoundToInt(additionalScore[1]);
             }
         }
-        else if (scoreName ==   "Best")
+        else if (scoreName ==   "Best" && controllerBehaviour != null)
         {
             gameObject.GetComponent<UnityEngine.UI.Text>().text = "best: " + Mathf.RoundToInt(Mathf.Max(0, ControllerBehaviour.bestScore[modeIndex, controllerBehaviour.gameDifficulty]));
             if (useAdditionalScores) {
