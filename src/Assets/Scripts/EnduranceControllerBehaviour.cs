@@ -271,9 +271,9 @@ public class EnduranceControllerBehaviour : MonoBehaviour {
 	
 	void Spawn(string name, Vector3 pos, float movementSpeed) {
 		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).enemyName = name;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).position = pos;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).movementSpeed = movementSpeed;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
 		if (GameObject.Find ("PausablesPool") != null) {
 			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}
@@ -281,10 +281,10 @@ public class EnduranceControllerBehaviour : MonoBehaviour {
 
 	void Spawn(string name, Vector3 pos, float movementSpeed, float angle) {
 		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).enemyName = name;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).position = pos;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).movementSpeed = movementSpeed;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).angle = angle;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
 		if (GameObject.Find ("PausablesPool") != null) {
 			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}
@@ -292,11 +292,11 @@ public class EnduranceControllerBehaviour : MonoBehaviour {
 
 	void Spawn(string name, Vector3 pos, float movementSpeed, float angle, float delay) {
 		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).enemyName = name;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).position = pos;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).movementSpeed = movementSpeed;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).angle = angle;
-		(gameObject.GetComponent<RedGenericSpawnerBehaviour> () as RedGenericSpawnerBehaviour).spawnDelay = delay;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
+		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().spawnDelay = delay;
 		if (GameObject.Find ("PausablesPool") != null) {
 			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}

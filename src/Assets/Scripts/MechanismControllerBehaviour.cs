@@ -43,8 +43,8 @@ public class MechanismControllerBehaviour : MonoBehaviour {
 						ControllerBehaviour.score -= Time.deltaTime * 100;
 						if (GameObject.Find ("RedBoss").GetComponent<RedBossTurretBehaviour> () != null && GameObject.Find ("Text Score") != null
 						    && GameObject.Find ("Text Score").GetComponent<TextScoreBehaviour> () != null) {
-							RedBossTurretBehaviour redBossTurretBehaviour = (GameObject.Find ("RedBoss").GetComponent<RedBossTurretBehaviour> () as RedBossTurretBehaviour);
-							TextScoreBehaviour textScoreBehaviour = (GameObject.Find ("Text Score").GetComponent<TextScoreBehaviour> () as TextScoreBehaviour);
+							RedBossTurretBehaviour redBossTurretBehaviour = GameObject.Find ("RedBoss").GetComponent<RedBossTurretBehaviour> ();
+							TextScoreBehaviour textScoreBehaviour = GameObject.Find ("Text Score").GetComponent<TextScoreBehaviour> ();
 						
 							textScoreBehaviour.additionalScore = new float[]{ Mathf.FloorToInt (redBossTurretBehaviour.phase / 2 + 1), redBossTurretBehaviour.phase % 2 == 0 ? 1 : Mathf.Min (redBossTurretBehaviour.maxHP - redBossTurretBehaviour.hp + 1, 6) };
 

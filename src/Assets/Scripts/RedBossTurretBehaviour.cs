@@ -459,9 +459,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                             if ((attackStateTimer - 10) % (50 + difficulty * 5) == 0) {
 								genericTemp = Mathf.RoundToInt (Random.value);
 								if (genericTemp == 0) {
-									Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+									Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 								} else if (genericTemp == 1) {
-									Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+									Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 								}
 							}
 						}
@@ -469,9 +469,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                             if ((attackStateTimer - 20) % (50 + difficulty * 5) == 0) {
 								genericTemp = Mathf.RoundToInt (Random.value);
 								if (genericTemp == 0) {
-									Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+									Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 								} else if (genericTemp == 1) {
-									Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+									Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 								}
 							}
 						}
@@ -481,9 +481,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 					if (attackStateTimer == 0) {
 						genericTemp = Mathf.RoundToInt (Random.value);
 						if (genericTemp == 0) {
-                            Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
 						} else if (genericTemp == 1) {
-                            Spawn ("Starburst", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Starburst", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
 						}
 						attackDuration = 0;
 					}
@@ -578,11 +578,11 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 						resetTimer = 2.0f;
 					} else {
 						if (attackStateTimer % 5 == 0) {
-	                        ShootBullet (6 + difficulty, 360 - 360 / (6 + difficulty), genericTemp + genericTemp2 * (60-difficulty*5) * Mathf.Abs((float)attackStateTimer / (float)attackDuration - 0.5f), bulletSpeed);
+	                        ShootBullet (6 + difficulty, 360 - 360 / (6 + difficulty), genericTemp + genericTemp2 * (60-difficulty*5) * Mathf.Abs((float)attackStateTimer / attackDuration - 0.5f), bulletSpeed);
 						}
                         if (attackStateTimer%20==0) {
 							float tempSide = Mathf.RoundToInt (Random.value);
-							float tempLocation = Mathf.Round ((float)(2 * Random.Range (0, 2) - 1));
+							float tempLocation = Mathf.Round (2 * Random.Range (0, 2) - 1);
 							if (tempSide == 0) {
                                 Spawn ("Diamond", new Vector3 (Random.Range (-6.0f, 6.0f), tempLocation * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f), 90 * Random.Range(0, 2) + 45 + 90*tempLocation);
 							} else if (tempSide == 1) {
@@ -595,9 +595,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 					if (attackStateTimer == 0) {
 						genericTemp = Mathf.RoundToInt (Random.value);
 						if (genericTemp == 0) {
-                            Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 						} else if (genericTemp == 1) {
-                            Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 						}
 						genericTemp = Random.Range (-30.0f, 30.0f);
 						attackDuration = 20 * Random.Range (3, 8);
@@ -632,9 +632,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 						if (attackStateTimer % (30-difficulty*5) == 0 && attackStateTimer >= 50) {
 							genericTemp = Mathf.RoundToInt (Random.value);
 							if (genericTemp == 0) {
-								Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+								Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 							} else if (genericTemp == 1) {
-								Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+								Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 							}
 						}
 					}
@@ -681,7 +681,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 							}
 							for (int i = 0; i < difficulty; i++) {
 								float tempSide = Mathf.RoundToInt (Random.value);
-								float tempLocation = Mathf.Round ((float)(2 * Random.Range (0, 2) - 1));
+								float tempLocation = Mathf.Round (2 * Random.Range (0, 2) - 1);
 								if (tempSide == 0) {
 									Spawn ("Homing", new Vector3 (Random.Range (-6.0f, 6.0f), tempLocation * 3.6f, 0.0f), 0.75f*placeSpeed * Random.Range(0.8f, 1.2f) , 90+90*tempLocation);
 								} else if (tempSide == 1) {
@@ -703,9 +703,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 						if (attackStateTimer % (15-difficulty*5) == 0) {
 							genericTemp = Mathf.RoundToInt (Random.value);
 							if (genericTemp == 0) {
-                                Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 							} else if (genericTemp == 1) {
-                                Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
 							}
 						}
 					}
@@ -770,7 +770,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 					resetTimer = 2.0f;
 				} else {
 					if (attackStateTimer % 5 == 0) {
-						ShootBullet (3 + difficulty, 360 - 360 / (3 + difficulty), genericTemp + genericTemp2 * (60-difficulty*5) * Mathf.Abs((float)attackStateTimer / (float)attackDuration - 0.5f), bulletSpeed);
+						ShootBullet (3 + difficulty, 360 - 360 / (3 + difficulty), genericTemp + genericTemp2 * (60-difficulty*5) * Mathf.Abs((float)attackStateTimer / attackDuration - 0.5f), bulletSpeed);
 					}
 				}
 				break;
@@ -806,7 +806,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 				} else {
                     if (attackStateTimer % (30-difficulty*8) == 0) {
 						float tempSide = Mathf.RoundToInt (Random.value);
-						float tempLocation = Mathf.Round ((float)(2 * Random.Range (0, 2) - 1));
+						float tempLocation = Mathf.Round (2 * Random.Range (0, 2) - 1);
 						if (tempSide == 0) {
                             Spawn ("Homing", new Vector3 (Random.Range (-6.0f, 6.0f), tempLocation * 3.6f, 0.0f), 0.75f*placeSpeed * Random.Range(0.8f, 1.2f), 90+90*tempLocation);
 						} else if (tempSide == 1) {
@@ -827,7 +827,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                     if (attackStateTimer % (60-difficulty*16) == 0) {
 						for (int i = 0; i < 2; i++) {
 							float tempSide = Mathf.RoundToInt (Random.value);
-							float tempLocation = Mathf.Round ((float)(2 * Random.Range (0, 2) - 1));
+							float tempLocation = Mathf.Round (2 * Random.Range (0, 2) - 1);
 							if (tempSide == 0) {
                                 Spawn ("Homing", new Vector3 (Random.Range (-6.0f, 6.0f), tempLocation * 3.6f, 0.0f), 0.75f*placeSpeed * Random.Range(0.8f, 1.2f), 90+90*tempLocation);
 							} else if (tempSide == 1) {
@@ -866,9 +866,9 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                     if (attackStateTimer % (80-difficulty*10) == 0){
 						genericTemp = Mathf.RoundToInt (Random.value);
 						if (genericTemp == 0) {
-                            Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
 						} else if (genericTemp == 1) {
-                            Spawn ("Starburst", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                            Spawn ("Starburst", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
 						}
 					}
 				}
@@ -976,17 +976,17 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                         case 2:
                             tempSide = Mathf.RoundToInt (Random.value);
                             if (tempSide == 0) {
-                                Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Arrow", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
                             } else if (tempSide == 1) {
-                                Spawn ("Arrow", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Arrow", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), 1.25f * placeSpeed * Random.Range(0.8f, 1.2f));
                             }
                             break;
                         case 3:
                             tempSide = Mathf.RoundToInt (Random.value);
                             if (tempSide == 0) {
-                                Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Starburst", new Vector3 (Random.Range (-6.0f, 6.0f), Mathf.Round (2 * Random.Range (0, 2) - 1) * 3.6f, 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
                             } else if (tempSide == 1) {
-                                Spawn ("Starburst", new Vector3 (Mathf.Round ((float)(2 * Random.Range (0, 2) - 1)) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
+                                Spawn ("Starburst", new Vector3 (Mathf.Round (2 * Random.Range (0, 2) - 1) * 6.4f, Random.Range (-3.2f, 3.2f), 0.0f), placeSpeed * Random.Range(0.8f, 1.2f));
                             }
                             break;
                         case 4:

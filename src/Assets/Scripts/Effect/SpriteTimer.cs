@@ -21,7 +21,7 @@ public class SpriteTimer : MonoBehaviour {
 		timer += Time.deltaTime;
 		if(animArray)
 		{
-			int newArray = Mathf.FloorToInt(Mathf.Clamp(sprites.Length * (1 - (timer / timerDuration)), 0f, (float)(sprites.Length - 1)));
+			int newArray = Mathf.FloorToInt(Mathf.Clamp(sprites.Length * (1 - (timer / timerDuration)), 0f, sprites.Length - 1));
 			gameObject.GetComponent<SpriteRenderer>().sprite = sprites[newArray];
 		}
 		if(timer >= timerDuration)
