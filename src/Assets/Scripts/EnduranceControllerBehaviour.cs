@@ -270,35 +270,35 @@ public class EnduranceControllerBehaviour : MonoBehaviour {
 	}
 	
 	void Spawn(string name, Vector3 pos, float movementSpeed) {
-		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
+		GameObject tempSpawner = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
 		if (GameObject.Find ("PausablesPool") != null) {
-			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+			tempSpawner.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}
 	}
 
 	void Spawn(string name, Vector3 pos, float movementSpeed, float angle) {
-		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
+		GameObject tempSpawner = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
 		if (GameObject.Find ("PausablesPool") != null) {
-			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+			tempSpawner.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}
 	}
 
 	void Spawn(string name, Vector3 pos, float movementSpeed, float angle, float delay) {
-		GameObject gameObject = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
-		gameObject.GetComponent<RedGenericSpawnerBehaviour> ().spawnDelay = delay;
+		GameObject tempSpawner = Instantiate (redGenericSpawnerPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().enemyName = name;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().position = pos;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().movementSpeed = movementSpeed;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().angle = angle;
+		tempSpawner.GetComponent<RedGenericSpawnerBehaviour> ().spawnDelay = delay;
 		if (GameObject.Find ("PausablesPool") != null) {
-			gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+			tempSpawner.transform.parent = GameObject.Find ("PausablesPool").transform;
 		}
 	}
 }

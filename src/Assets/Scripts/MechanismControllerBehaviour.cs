@@ -20,23 +20,23 @@ public class MechanismControllerBehaviour : MonoBehaviour {
 		if (!ControllerBehaviour.paused) {
 			if (warmupCountdown <= 0) {
 				if (warmupCountdown != -1337) {
-					GameObject gameObject = Instantiate (timerPrefab, new Vector3 (0f, 3.2f, 0f), Quaternion.identity) as GameObject;
+					GameObject newObject = Instantiate (timerPrefab, new Vector3 (0f, 3.2f, 0f), Quaternion.identity) as GameObject;
 					if (GameObject.Find ("PausablesPool") != null) {
-						gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+						newObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 					}
-					gameObject = Instantiate (timerGraphicPrefab, new Vector3 (0f, 3.2f, 0f), Quaternion.identity) as GameObject;
+					newObject = Instantiate (timerGraphicPrefab, new Vector3 (0f, 3.2f, 0f), Quaternion.identity) as GameObject;
 					if (GameObject.Find ("PausablesPool") != null) {
-						gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+						newObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 					}
 					warmupCountdown = -1337;
 					extraCountdown = 1f;
 				}
 				if (extraCountdown <= 0) {
 					if (extraCountdown != -1337) {
-						GameObject gameObject = Instantiate (redBossPrefab, new Vector3 (0f, 5.4f, 0f) + GameObject.Find ("Origin Game").transform.position, Quaternion.identity) as GameObject;
-						gameObject.name = "RedBoss";
+						GameObject newObject = Instantiate (redBossPrefab, new Vector3 (0f, 5.4f, 0f) + GameObject.Find ("Origin Game").transform.position, Quaternion.identity) as GameObject;
+						newObject.name = "RedBoss";
 						if (GameObject.Find ("PausablesPool") != null) {
-							gameObject.transform.parent = GameObject.Find ("PausablesPool").transform;
+							newObject.transform.parent = GameObject.Find ("PausablesPool").transform;
 						}
 						extraCountdown = -1337;
 					} else if (GameObject.Find ("RedBoss") != null) {

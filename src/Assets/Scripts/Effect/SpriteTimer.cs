@@ -21,8 +21,8 @@ public class SpriteTimer : MonoBehaviour {
 		timer += Time.deltaTime;
 		if(animArray)
 		{
-			int newArray = Mathf.FloorToInt(Mathf.Clamp(sprites.Length * (1 - (timer / timerDuration)), 0f, sprites.Length - 1));
-			gameObject.GetComponent<SpriteRenderer>().sprite = sprites[newArray];
+			int spriteIndex = Mathf.FloorToInt(Mathf.Clamp(sprites.Length * (1 - (timer / timerDuration)), 0f, sprites.Length - 1));
+			gameObject.GetComponent<SpriteRenderer>().sprite = sprites[spriteIndex];
 		}
 		if(timer >= timerDuration)
 		{
