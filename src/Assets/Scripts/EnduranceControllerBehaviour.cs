@@ -38,8 +38,7 @@ public class EnduranceControllerBehaviour : MonoBehaviour {
 					if (spawnDelay > .5f) {
 						spawnDelay -= 0.001f;
 					}
-					float val = Random.value;
-					if (val < patternPercent) {
+					if (Random.value < patternPercent) {
 						SpawnPattern (spawnPatternLevel);
 						spawnTimer += spawnDelay;
 					} else {

@@ -258,9 +258,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
 					}
 				} else if (phase == 6) {
 					if (tempArray [phase / 2]) {
-						Vector3 tempVector = pos [phase / 2] - transform.position;
-
-						transform.Translate (Vector3.Normalize(tempVector)/25);
+						transform.Translate (Vector3.Normalize(pos [phase / 2] - transform.position)/25);
                         
                         if (GetComponent<Animator> () != null) {
                             GetComponent<Animator> ().speed = (-4.0f * Mathf.Abs(transform.position.y-pos [phase / 2 - 1].y)) - 1.0f;
@@ -947,8 +945,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
                     resetTimer = 2.0f;
                 } else {
                     if (attackStateTimer % (60-difficulty*10) == 0) {
-                        int tempInt = Random.Range (0, 5);
-                        switch (tempInt) {
+                        switch (Random.Range (0, 5)) {
                         case 0:
                             int tempSide = Mathf.RoundToInt (Random.value);
                             if (tempSide == 0) {
@@ -1090,8 +1087,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
         float tempY = target.y - transform.position.y;
         if (tempY > 0) {
             if (tempX == 0) {
-                tempFloat = 0;
-                return tempFloat;
+                return 0;
             }
 
             tempFloat = 90 - Mathf.Atan (tempY / tempX) / Mathf.PI * 180;
@@ -1103,8 +1099,7 @@ public class RedBossTurretBehaviour : MonoBehaviour {
             }
         } else {
             if (tempX == 0) {
-                tempFloat = 180;
-                return tempFloat;
+                return 180;
             }
 
             tempFloat = 90 - Mathf.Atan (tempY / tempX) / Mathf.PI * 180;

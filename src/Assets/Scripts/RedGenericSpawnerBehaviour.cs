@@ -130,8 +130,7 @@ public class RedGenericSpawnerBehaviour : MonoBehaviour {
 				objectReference.GetComponent<MoveTowardsTarget>().targetObject = GameObject.Find("Player");
 				objectReference.GetComponent<MoveTowardsTarget>().useObject = true;
 			} else {
-				Vector3 targetVector = new Vector3( 0, 8, 0);
-				objectReference.GetComponent<MoveTowardsTarget>().target = targetVector;
+				objectReference.GetComponent<MoveTowardsTarget>().target = new Vector3( 0, 8, 0);
 				objectReference.GetComponent<MoveTowardsTarget>().useObject = false;
 			}
 			
@@ -154,8 +153,7 @@ public class RedGenericSpawnerBehaviour : MonoBehaviour {
 		
 		if (target.y > 0) {
 			if (target.x == 0) {
-				angle = 0;
-				return angle;
+				return 0;
 			}
 			
 			angle = 90 - (Mathf.Atan(target.y / target.x) / Mathf.PI * 180);
@@ -168,8 +166,7 @@ public class RedGenericSpawnerBehaviour : MonoBehaviour {
 			return angle;
 		} else {
 			if (target.x == 0) {
-				angle = 180;
-				return angle;
+				return 180;
 			}
 			
 			angle = 90 - (Mathf.Atan(target.y / target.x) / Mathf.PI * 180);

@@ -306,7 +306,7 @@ public class ControllerBehaviour : MonoBehaviour
                 eraseScore = false;
                 break;
             case "Mechanism":
-                GameObject mechanismController = Instantiate(mechanismPrefab, new Vector3(0,0,0), Quaternion.identity) as GameObject;
+                Instantiate(mechanismPrefab, new Vector3(0,0,0), Quaternion.identity);
                 music = musicMechanismAudio [gameDifficulty];
                 eraseScore = true;
                 break;
